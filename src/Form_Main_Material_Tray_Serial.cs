@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Windows.Forms;
 using System.Data;
-using QualaTia.Base;
 using System.Drawing;
 
 namespace PDA_Bind
