@@ -412,9 +412,11 @@ namespace PDA_Bind
                             currentBoxTypecode = dr_0["ctb_code"].ToString().Substring(0, 7);
                             li_add.Text = dr_0["ctb_box_code"].ToString();
                             li_add.SubItems.Add(dr_0["ctb_count"].ToString());
-                            // Rows are appended without checking for duplicates, so rescanning a
-                            // box already in the list can add it a second time.
-                            this.lv_box_detail.Items.Add(li_add);
+                            // A box already in the list is not added again.
+                            if (!lv_is_exist(this.lv_box_detail, li_add.Text))
+                            {
+                                this.lv_box_detail.Items.Add(li_add);
+                            }
                         }
                     }
 

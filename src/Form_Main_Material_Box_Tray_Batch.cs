@@ -510,9 +510,10 @@ namespace PDA_Bind
                 lv_tray_detail.EndUpdate();
                 
 
-                // before_material is not reset here, so the next box on the same pallet is also
-                // checked against the last material scanned.
+                // before_material is reset so the next box on the same pallet may hold a different
+                // material.
                 order = 1; //可以进行下一箱的扫描
+                before_material = "";
                 lb_box_code.Text = "";
                 lb_material_code.Text = "";
                 txt_material_num.Text = "";

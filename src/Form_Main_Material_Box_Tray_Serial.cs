@@ -788,15 +788,14 @@ namespace PDA_Bind
             bool ok = pFuc.CollectBoxTray(this.box_tray_array);
             if (ok)
             {
-                MessageBox.Show("保存物箱绑定成功");
-                // Same rule for box-to-tray bindings. The message text is the same as for the
-                // material save.
+                MessageBox.Show("保存箱托绑定成功");
+                // Same rule for box-to-tray bindings.
                 this.box_tray_array.Clear();
                 return true;
             }
             else
             {
-                MessageBox.Show("保存物箱绑定失败");
+                MessageBox.Show("保存箱托绑定失败");
                 return false;
             }
         }

@@ -215,7 +215,7 @@ namespace PDA_Bind
         }
         private void set_total_num()
         {
-            this.lb_material_num_total.Text = this.lv_tray_his.Items.Count.ToString();
+            this.lb_material_num_total.Text = this.lv_tray_detail.Items.Count.ToString();
             this.lb_tray_num_total.Text = this.lv_tray_his.Items.Count.ToString();
         }
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 using static PDA_Bind.Tests.Db;
@@ -13,22 +14,25 @@ namespace PDA_Bind.Tests
         }
 
         [Fact]
-        public void MaterialBoxPalletSavesBothBindings()
+        public void MaterialBoxPalletSavesBothBindingsAndTheNextBoxMayHoldAnotherMaterial()
         {
             using (Worker w = new Worker(new Form_Main_Material_Box_Tray_Batch()))
             {
                 w.Scan(T1, B1, P1);
                 w.Type("12");
                 w.Press(Keys.F3);
+                w.Scan(B2, P2);
+                w.Type("6");
+                w.Press(Keys.F3);
                 w.Press(Keys.F4);
-                Assert.Equal(new[] { "保存物箱绑定成功", "保存箱托绑定成功" }, w.Said);
+                Assert.Equal(new[] { "保存物箱绑定成功", "保存物箱绑定成功", "保存箱托绑定成功" }, w.Said);
             }
-            Assert.Equal(new[] { P1 + "," + B1 + ",12" }, Rows("pck_material_box"));
-            Assert.Equal(new[] { B1 + "," + T1 + ",1" }, Rows("pck_box_hu"));
+            Assert.Equal(new[] { P1 + "," + B1 + ",12", P2 + "," + B2 + ",6" }, Rows("pck_material_box"));
+            Assert.Equal(new[] { B1 + "," + T1 + ",1", B2 + "," + T1 + ",1" }, Rows("pck_box_hu"));
         }
 
         [Fact]
-        public void BoxScannedAgainHoldsTheSum()
+        public void BoxScannedAgainHoldsTheSumAndIsListedOnce()
         {
             using (Worker w = new Worker(new Form_Main_Box_Batch()))
             {
@@ -39,6 +43,8 @@ namespace PDA_Bind.Tests
                 w.Type("3");
                 w.Press(Keys.F4);
                 Assert.Equal(new[] { "保存物箱绑定成功", "保存物箱绑定成功" }, w.Said);
+                ListViewItem listed = Assert.Single(w.Get<ListView>("lv_box_detail").Items.Cast<ListViewItem>());
+                Assert.Equal(B1 + ",8", listed.Text + "," + listed.SubItems[1].Text);
             }
             Assert.Equal(new[] { P1 + "," + B1 + ",8" }, Rows("pck_material_box"));
         }
@@ -58,10 +64,14 @@ namespace PDA_Bind.Tests
                 Assert.Empty(Rows("pck_material_hu"));
                 w.Type("3");
                 w.Press(Keys.F3);
+                w.Scan(P2);
+                w.Type("2");
+                w.Press(Keys.F3);
+                Assert.Equal("2", w.Get<Label>("lb_material_num_total").Text);
                 w.Press(Keys.F4);
                 Assert.Equal("保存物托绑定成功", w.Said[1]);
             }
-            Assert.Equal(new[] { P1 + "," + T1 + ",8" }, Rows("pck_material_hu"));
+            Assert.Equal(new[] { P1 + "," + T1 + ",8", P2 + "," + T1 + ",2" }, Rows("pck_material_hu"));
         }
     }
 }

@@ -33,7 +33,7 @@ namespace PDA_Bind.Tests
                 w.Press(Keys.F4);
                 w.Press(Keys.F3);
                 w.Scan(T2, B1);
-                Assert.Equal(new[] { "保存物箱绑定成功", "保存物箱绑定成功", "该箱已与其他托盘绑定" }, w.Said);
+                Assert.Equal(new[] { "保存物箱绑定成功", "保存箱托绑定成功", "该箱已与其他托盘绑定" }, w.Said);
             }
             Assert.Equal(new[] { J1 + "," + B1 + ",1", J2 + "," + B1 + ",1" }, Rows("pck_material_box"));
             Assert.Equal(new[] { B1 + "," + T1 + ",1" }, Rows("pck_box_hu"));

@@ -93,7 +93,7 @@ namespace PDA_Bind.Tests
     {
         public const string T1 = "T000000001", T2 = "T000000002";
         public const string B1 = "B000000000001", B2 = "B000000000002", B3 = "Z000000000003";
-        public const string P1 = "P123456000000000001";
+        public const string P1 = "P123456000000000001", P2 = "P654321000000000002";
         public const string J1 = "J1234560000000000001", J2 = "J1234560000000000002", J3 = "J6543210000000000003";
 
         private static SQLiteConnection Open()
