@@ -139,8 +139,9 @@ namespace PDA_Bind
             }
             else
             {
-                // On a failed post m_res is not reset here, so a reused instance can still report
-                // an earlier success; only network is set to "0".
+                // A failed post resets the result, so a reused instance does not report an
+                // earlier success.
+                m_res = false;
                 m_network = "0";
                 LormeLor.ShowMessage("网络尚未准备好,请检查网络连接");
             }
@@ -178,7 +179,7 @@ namespace PDA_Bind
             }
             else
             {
-                // This variant does reset the result on a network failure, so res is false
+                // As in getrs, the result is reset on a network failure, so res is false
                 // whenever the post fails.
                 m_res = false;
                 m_network = "0";

@@ -117,6 +117,7 @@ namespace PDA_Bind
             {
                 Form_Menu form_Main = new Form_Menu();
                 form_Main.ShowDialog();
+                form_Main.Dispose();
                 
             }
             else if (Keys.D2 == e.KeyCode)
@@ -146,6 +147,7 @@ namespace PDA_Bind
         {
             Form_Menu form_Main = new Form_Menu();
             form_Main.ShowDialog();
+            form_Main.Dispose();
         }
 
         private void bt_exit_Click(object sender, System.EventArgs e)

@@ -68,7 +68,8 @@ namespace PDA_Bind
                         {
                             material_box_bind.boxcode = dr["ctb_box_code"].ToString();
                             material_box_bind.material = dr["ctb_code"].ToString();
-                            // A non-numeric ctb_count throws here, and the method then returns 2.
+                            // A non-numeric ctb_count throws here, and the method then clears the
+                            // rows already loaded and returns 2.
                             material_box_bind.num = Convert.ToInt32(dr["ctb_count"].ToString());
                             lv_box_detail.Items.Add(new ListViewItem(dr["ctb_code"].ToString()));
                             before_material = dr["ctb_code"].ToString();
@@ -84,6 +85,7 @@ namespace PDA_Bind
             catch (Exception er)
             {
                 MessageBox.Show("数据查询失败:" + er.Message);
+                clear_All();
                 return 2;
             }
         }

@@ -204,6 +204,7 @@ namespace PDA_Bind
             clear_All();
         }
       
+        //3:托盘存在箱托关系
         //2:数据查询失败
         //1:存在，并包含相关数据
         //0:不存在
@@ -212,14 +213,18 @@ namespace PDA_Bind
             Public_Fuc db = new Public_Fuc();
             try 
             {
-				// The query returns three tables. Only the second one, the existing
-				// material-to-tray rows, is used here, and index 1 maps to dt2.
+				// The query returns three tables. A tray with box-to-tray rows (dt1) gives 3, and
+				// the existing material-to-tray rows (index 1, dt2) are loaded.
 				DataTable[] dts = db.query(code);
      			DataTable dt3 = dts[0];
                 DataTable dt2 = dts[1];
                 DataTable dt1 = dts[2];
                 if (dt1 != null || dt2 != null || dt3 != null)
                 {
+                    if (type == 3 && dt1 != null)
+                    {
+                        return 3;
+                    }
                     if (dt2 != null)  //============================物托
 					{
                     	// Stored bindings are loaded into the list so they count toward the total
@@ -382,7 +387,7 @@ namespace PDA_Bind
                         int query_tray = query_is_exists(id, 3);
 						// Both 0 (new tray) and 1 (tray already has bindings) accept the tray and
 						// move to material scanning. 2 means the query failed, and its message has
-						// already been shown.
+						// already been shown. 3 means the tray holds boxes.
 						if (query_tray < 2)
 						{
                             lb_tray_code.Text = id;

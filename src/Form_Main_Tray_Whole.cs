@@ -42,7 +42,7 @@ namespace PDA_Bind
             this.Close();
         }
         /// <param name="type">1物料2箱3托</param>
-        /// <returns>0不存在对应条码，1正常返回 2异常</returns>
+        /// <returns>0不存在对应条码，1正常返回 2异常 3托盘存在箱托关系</returns>
         private int query_is_exists(string code, int type)
         {
             DataTable dt_order, dt_packbox, dt_traycode;
@@ -60,6 +60,10 @@ namespace PDA_Bind
                 // they count toward its total at F4.
                 if (dt_order != null || dt_packbox != null || dt_traycode != null)
                 {
+                    if (type == 3 && dt_order != null)
+                    {
+                        return 3;
+                    }
                     if (dt_traycode != null)
                     {
                         foreach (DataRow r in dt_traycode.Rows)
@@ -172,8 +176,8 @@ namespace PDA_Bind
                 {
                     int i = 0;
                     i = this.query_is_exists(barcode, 3);
-                    // Only 2 (query failed) stops here. Both 0 (pallet unknown) and 1 (found)
-                    // accept the pallet, so a new, empty pallet can be started.
+                    // 2 (query failed) and 3 (the pallet holds boxes) stop here. Both 0 (pallet
+                    // unknown) and 1 (found) accept the pallet, so a new, empty pallet can be started.
                     if (i >= 2)
                     {
                         if (i == 3)

@@ -180,6 +180,7 @@ namespace PDA_Bind
 			Form_Collect_Menu form_Collect_Menu = new Form_Collect_Menu();
 
 				form_Collect_Menu.ShowDialog();
+				form_Collect_Menu.Dispose();
  
 			
 		}
@@ -309,6 +310,7 @@ namespace PDA_Bind
             {
                 Form_Query form_Query = new Form_Query();
                 form_Query.ShowDialog();
+                form_Query.Dispose();
             }
 			else if (Keys.F9 == e.KeyCode)
 			{
@@ -340,6 +342,7 @@ namespace PDA_Bind
             Form_Query form_Query = new Form_Query ();
 
                 form_Query.ShowDialog();
+                form_Query.Dispose();
         }
 	}
 }

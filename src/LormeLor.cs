@@ -129,7 +129,7 @@ namespace PDA_Bind
         public static extern int ImmAssociateContext(int hWnd, int hIMC);
 
         [DllImport("coredll")]
-        public static extern bool SipShowIM(long flags);
+        public static extern bool SipShowIM(uint flags);
 
        /// <summary>
        /// The module file name is cut from its full path, which leaves the directory with its

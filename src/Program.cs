@@ -36,6 +36,7 @@ namespace PDA_Bind
                         permission.Add(arry[0].Trim(), Boolean.Parse(arry[1].Trim()));
                     }
                 }
+                sr.Close();
                 Public_Fuc.permission = permission;
                 // Permissions must be set before the login form runs, because
                 // Public_Fuc.permission is static.

@@ -82,9 +82,9 @@ namespace Garvedor
                     {
                         if (lstTmpData[j].Equals(""))
                         {
-                            // An empty cell in a DateTime column becomes DBNull. In other columns
-                            // the empty string is assigned as it is.
-                            if (this.Columns[j].DataType == typeof(DateTime))
+                            // An empty cell in a DateTime or number column becomes DBNull. In string
+                            // columns the empty string is assigned as it is.
+                            if (this.Columns[j].DataType != typeof(String))
                             {
                                 newAddDataRow[j] = DBNull.Value;
                             }

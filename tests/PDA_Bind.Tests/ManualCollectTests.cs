@@ -50,8 +50,9 @@ namespace PDA_Bind.Tests
         }
 
         [Fact]
-        public void PalletAddsQuantitiesAndRefusesLetters()
+        public void PalletAddsQuantitiesAndRefusesLettersAndAPalletHoldingBoxes()
         {
+            BoxOnPallet(B1, T2);
             using (Worker w = new Worker(new Form_Main_Tray_Whole()))
             {
                 w.Scan(T1, P1);
@@ -70,6 +71,9 @@ namespace PDA_Bind.Tests
                 Assert.Equal("2", w.Get<Label>("lb_material_num_total").Text);
                 w.Press(Keys.F4);
                 Assert.Equal("保存物托绑定成功", w.Said[1]);
+                w.Scan(T2);
+                Assert.Equal("该托盘存在箱托关系", w.Said[2]);
+                Assert.Equal("", w.Get<Label>("lb_tray_code").Text);
             }
             Assert.Equal(new[] { P1 + "," + T1 + ",8", P2 + "," + T1 + ",2" }, Rows("pck_material_hu"));
         }

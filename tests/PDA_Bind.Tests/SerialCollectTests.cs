@@ -40,13 +40,16 @@ namespace PDA_Bind.Tests
         }
 
         [Fact]
-        public void SerialPalletSavesAndRefusesACodeThatHasSplitBoxCodes()
+        public void SerialPalletSavesAndRefusesACodeThatHasSplitBoxCodesAndAPalletHoldingBoxes()
         {
+            BoxOnPallet(B1, T2);
             using (Worker w = new Worker(new Form_Main_Material_Tray_Serial()))
             {
                 w.Scan(T1, J1, "J1234560000000000ZZ1", J2);
                 w.Press(Keys.F4);
-                Assert.Equal(new[] { "该物料有分箱码，请扫分箱码", "保存物托绑定成功" }, w.Said);
+                w.Scan(T2);
+                Assert.Equal(new[] { "该物料有分箱码，请扫分箱码", "保存物托绑定成功", "该托盘存在箱托关系" }, w.Said);
+                Assert.Equal("", w.Get<Label>("lb_tray_code").Text);
             }
             Assert.Equal(new[] { J1 + "," + T1 + ",1", J2 + "," + T1 + ",1" }, Rows("pck_material_hu"));
         }

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -25,7 +26,7 @@ namespace PDA_Bind.Tests
         }
 
         [Fact]
-        public async Task GetrsReadsTheTableOfAnOkAnswerOnly()
+        public async Task GetrsReadsTheTableOfAnOkAnswerOnlyAndAnEmptyNumberAsNull()
         {
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
@@ -39,14 +40,15 @@ namespace PDA_Bind.Tests
             try
             {
                 string fields = "name\u0003code\u0002dataType\u0003string\u0002columnType\u0003string\u0001name\u0003count\u0002dataType\u0003int\u0002columnType\u0003number";
-                Task<string> asked = Reply(listener, "OK\u0006DataTable\u0007dtb1\u0007" + fields + "\u0007B1\u000210\u0001B2\u000220");
+                Task<string> asked = Reply(listener, "OK\u0006DataTable\u0007dtb1\u0007" + fields + "\u0007B1\u000210\u0001B2\u000220\u0001B3\u0002");
                 ExecSQL ok = new ExecSQL("code=T1", "query", "tray");
                 ok.getrs();
                 Assert.Equal("?processType=query&actionType=tray code=T1", await asked);
                 Assert.True(ok.res);
-                Assert.Equal(2, ok.xdt.Rows.Count);
+                Assert.Equal(3, ok.xdt.Rows.Count);
                 Assert.Equal("B2", ok.xdt.Rows[1]["code"]);
                 Assert.Equal(20, ok.xdt.Rows[1]["count"]);
+                Assert.Equal(DBNull.Value, ok.xdt.Rows[2]["count"]);
 
                 Task<string> again = Reply(listener, "ERR\u0006text\u0007msg\u0007no");
                 ExecSQL refused = new ExecSQL("code=T1", "query", "tray");

@@ -113,6 +113,12 @@ namespace PDA_Bind.Tests
             }
         }
 
+        /// <summary>Saves a box on a pallet as the box-pallet screens do.</summary>
+        public static void BoxOnPallet(string box, string pallet)
+        {
+            new Public_Fuc().CollectBoxTray(new System.Collections.ArrayList { new LormeLor.struct_box_tray { boxcode = box, traycode = pallet, num = 1 } });
+        }
+
         /// <summary>Every row of a table as "a,b,count", sorted.</summary>
         public static List<string> Rows(string table)
         {
