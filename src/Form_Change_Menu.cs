@@ -24,8 +24,8 @@ namespace PDA_Bind
         private void bt_del_Click(object sender, EventArgs e)
         {
             // Form_Del job codes: 1 material, 2 box, 3 pallet, 4 all, 5 box and pallet.
-            Form_Del fd_tray = new Form_Del(1);
-            fd_tray.ShowDialog();
+            Form_Del fd = new Form_Del(1);
+            fd.ShowDialog();
         }
 
         /// <summary>
@@ -35,8 +35,8 @@ namespace PDA_Bind
         /// <param name="e"></param>
         private void bt_del_box_Click(object sender, EventArgs e)
         {
-            Form_Del fd_tray = new Form_Del(2);
-            fd_tray.ShowDialog();
+            Form_Del fd = new Form_Del(2);
+            fd.ShowDialog();
         }
 
         /// <summary>
@@ -46,8 +46,8 @@ namespace PDA_Bind
         /// <param name="e"></param>
         private void bt_del_tray_Click(object sender, EventArgs e)
         {
-            Form_Del fd_tray = new Form_Del(3);
-            fd_tray.ShowDialog();
+            Form_Del fd = new Form_Del(3);
+            fd.ShowDialog();
         }
 
         /// <summary>
@@ -57,8 +57,8 @@ namespace PDA_Bind
         /// <param name="e"></param>
         private void bt_del_all_Click(object sender, EventArgs e)
         {
-            Form_Del fd_tray = new Form_Del(4);
-            fd_tray.ShowDialog();
+            Form_Del fd = new Form_Del(4);
+            fd.ShowDialog();
         }
 
         private void Form_Change_Menu_KeyUp(object sender, KeyEventArgs e)
@@ -100,8 +100,8 @@ namespace PDA_Bind
 
         private void bt_box_tray_del_Click(object sender, EventArgs e)
         {
-            Form_Del fd_tray = new Form_Del(5);
-            fd_tray.ShowDialog();
+            Form_Del fd = new Form_Del(5);
+            fd.ShowDialog();
         }
 
         private void Form_Change_Menu_Load(object sender, EventArgs e)

@@ -13,7 +13,7 @@ namespace PDA_Bind
     {
         private System.Windows.Forms.Label label1;
         private System.Windows.Forms.Label lb_code;
-        private System.Windows.Forms.TextBox txt_sacn;
+        private System.Windows.Forms.TextBox txt_scan;
         private System.Windows.Forms.Button bt_exit;
  
         /// <summary>
@@ -44,7 +44,7 @@ namespace PDA_Bind
         {
             this.label1 = new System.Windows.Forms.Label();
             this.lb_code = new System.Windows.Forms.Label();
-            this.txt_sacn = new System.Windows.Forms.TextBox();
+            this.txt_scan = new System.Windows.Forms.TextBox();
             this.bt_exit = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // 
@@ -63,13 +63,13 @@ namespace PDA_Bind
             this.lb_code.Name = "lb_code";
             this.lb_code.Size = new System.Drawing.Size(182, 23);
             // 
-            // txt_sacn
+            // txt_scan
             // 
-            this.txt_sacn.Location = new System.Drawing.Point(48, 156);
-            this.txt_sacn.Name = "txt_sacn";
-            this.txt_sacn.Size = new System.Drawing.Size(147, 21);
-            this.txt_sacn.TabIndex = 2;
-            this.txt_sacn.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txt_scan_KeyPress);
+            this.txt_scan.Location = new System.Drawing.Point(48, 156);
+            this.txt_scan.Name = "txt_scan";
+            this.txt_scan.Size = new System.Drawing.Size(147, 21);
+            this.txt_scan.TabIndex = 2;
+            this.txt_scan.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txt_scan_KeyPress);
             // 
             // bt_exit
             // 
@@ -87,7 +87,7 @@ namespace PDA_Bind
             this.AutoScroll = true;
             this.ClientSize = new System.Drawing.Size(240, 320);
             this.Controls.Add(this.bt_exit);
-            this.Controls.Add(this.txt_sacn);
+            this.Controls.Add(this.txt_scan);
             this.Controls.Add(this.lb_code);
             this.Controls.Add(this.label1);
             this.KeyPreview = true;
@@ -179,7 +179,7 @@ namespace PDA_Bind
         /// <param name="e"></param>
         private void Form_Del_Load(object sender, System.EventArgs e)
         {
-            this.txt_sacn.Focus();
+            this.txt_scan.Focus();
         }
 
         /// <summary>
@@ -194,31 +194,31 @@ namespace PDA_Bind
             {
                 // The length and character checks use the trimmed text, while the label shows the
                 // raw text as scanned so the operator sees exactly what arrived.
-                string scan_code = this.txt_sacn.Text.Trim();
-                this.lb_code.Text = this.txt_sacn.Text;
+                string scan_code = this.txt_scan.Text.Trim();
+                this.lb_code.Text = this.txt_scan.Text;
                 // Codes under 7 characters, including an empty Enter press, are rejected first;
                 // this also guarantees Substring(0, 1) below never runs on an empty string.
                 if (scan_code.Length < 7)
                 {
                     MessageBox.Show("未扫描条码或条码异常");
-                    this.txt_sacn.Text = "";
+                    this.txt_scan.Text = "";
                 }
                 else if (!LormeLor.SatisfyIdentifierLength(scan_code))
                 {
                     MessageBox.Show("条码格式不正确");
-                    this.txt_sacn.Text = "";
+                    this.txt_scan.Text = "";
                 }
                 else if (!Public_Fuc.ISNumDigit(scan_code))
                 {
                     MessageBox.Show("条码包含非法字符");
-                    this.txt_sacn.Text = "";
+                    this.txt_scan.Text = "";
                 }
                     //控制型号管控禁刷条码绑定
                 else if (forbid_material.IndexOf(scan_code.Substring(0, 1)) > -1)
                 {
                     MessageBox.Show("型号批次管控条码不允许解绑");
-                    this.txt_sacn.Text = "";
-                    this.txt_sacn.Focus();
+                    this.txt_scan.Text = "";
+                    this.txt_scan.Focus();
                   
                 }
                 else
@@ -359,8 +359,8 @@ namespace PDA_Bind
                     }
                     // Runs after every branch, including a declined confirmation, so the box is
                     // always empty and focused for the next scan.
-                    this.txt_sacn.Text = "";
-                    this.txt_sacn.Focus();
+                    this.txt_scan.Text = "";
+                    this.txt_scan.Focus();
                 }
             }
         }
@@ -368,8 +368,8 @@ namespace PDA_Bind
         private void clear()
         {
             this.lb_code.Text = "";
-            this.txt_sacn.Text = "";
-            this.txt_sacn.Focus();
+            this.txt_scan.Text = "";
+            this.txt_scan.Focus();
         }
 
         private void unbind(string scan_code)
@@ -388,7 +388,7 @@ namespace PDA_Bind
         /// </summary>
         private void Form_Del_Activated(object sender, System.EventArgs e)
         {
-            this.txt_sacn.Focus();
+            this.txt_scan.Focus();
         }
 
         /// <summary>

@@ -115,9 +115,9 @@ namespace PDA_Bind
         {
             if (Keys.D1 == e.KeyCode)
             {
-                Form_Menu form_Main = new Form_Menu();
-                form_Main.ShowDialog();
-                form_Main.Dispose();
+                Form_Menu form_Menu = new Form_Menu();
+                form_Menu.ShowDialog();
+                form_Menu.Dispose();
                 
             }
             else if (Keys.D2 == e.KeyCode)
@@ -145,9 +145,9 @@ namespace PDA_Bind
         /// </summary>
         private void bt_login_Click(object sender, System.EventArgs e)
         {
-            Form_Menu form_Main = new Form_Menu();
-            form_Main.ShowDialog();
-            form_Main.Dispose();
+            Form_Menu form_Menu = new Form_Menu();
+            form_Menu.ShowDialog();
+            form_Menu.Dispose();
         }
 
         private void bt_exit_Click(object sender, System.EventArgs e)

@@ -15,8 +15,8 @@ namespace PDA_Bind
 		private System.Windows.Forms.Button bt_collect_menu;
 		private System.Windows.Forms.Button bt_change_menu;
 		private System.Windows.Forms.Button bt_exit;
-		private System.Windows.Forms.Button bt_repalce_menu;
-		private System.Windows.Forms.Button bt_collect__menu_batch;
+		private System.Windows.Forms.Button bt_replace_menu;
+		private System.Windows.Forms.Button bt_collect_menu_batch;
 		private System.Windows.Forms.Button bt_export;
 		private System.Windows.Forms.Label label1;
 		private System.Windows.Forms.Button bt_query;
@@ -50,8 +50,8 @@ namespace PDA_Bind
             this.bt_collect_menu = new System.Windows.Forms.Button();
             this.bt_change_menu = new System.Windows.Forms.Button();
             this.bt_exit = new System.Windows.Forms.Button();
-            this.bt_repalce_menu = new System.Windows.Forms.Button();
-            this.bt_collect__menu_batch = new System.Windows.Forms.Button();
+            this.bt_replace_menu = new System.Windows.Forms.Button();
+            this.bt_collect_menu_batch = new System.Windows.Forms.Button();
             this.bt_export = new System.Windows.Forms.Button();
             this.label1 = new System.Windows.Forms.Label();
             this.bt_query = new System.Windows.Forms.Button();
@@ -84,23 +84,23 @@ namespace PDA_Bind
             this.bt_exit.Text = "F9.返回";
             this.bt_exit.Click += new System.EventHandler(this.bt_exit_Click);
             // 
-            // bt_repalce_menu
+            // bt_replace_menu
             // 
-            this.bt_repalce_menu.Location = new System.Drawing.Point(45, 150);
-            this.bt_repalce_menu.Name = "bt_repalce_menu";
-            this.bt_repalce_menu.Size = new System.Drawing.Size(150, 25);
-            this.bt_repalce_menu.TabIndex = 2;
-            this.bt_repalce_menu.Text = "04.替换作业";
-            this.bt_repalce_menu.Click += new System.EventHandler(this.bt_repalce_menu_Click);
+            this.bt_replace_menu.Location = new System.Drawing.Point(45, 150);
+            this.bt_replace_menu.Name = "bt_replace_menu";
+            this.bt_replace_menu.Size = new System.Drawing.Size(150, 25);
+            this.bt_replace_menu.TabIndex = 2;
+            this.bt_replace_menu.Text = "04.替换作业";
+            this.bt_replace_menu.Click += new System.EventHandler(this.bt_replace_menu_Click);
             // 
-            // bt_collect__menu_batch
+            // bt_collect_menu_batch
             // 
-            this.bt_collect__menu_batch.Location = new System.Drawing.Point(45, 76);
-            this.bt_collect__menu_batch.Name = "bt_collect__menu_batch";
-            this.bt_collect__menu_batch.Size = new System.Drawing.Size(150, 25);
-            this.bt_collect__menu_batch.TabIndex = 0;
-            this.bt_collect__menu_batch.Text = "02.手工采集作业";
-            this.bt_collect__menu_batch.Click += new System.EventHandler(this.bt_collect__menu_batch_Click);
+            this.bt_collect_menu_batch.Location = new System.Drawing.Point(45, 76);
+            this.bt_collect_menu_batch.Name = "bt_collect_menu_batch";
+            this.bt_collect_menu_batch.Size = new System.Drawing.Size(150, 25);
+            this.bt_collect_menu_batch.TabIndex = 0;
+            this.bt_collect_menu_batch.Text = "02.手工采集作业";
+            this.bt_collect_menu_batch.Click += new System.EventHandler(this.bt_collect_menu_batch_Click);
             // 
             // bt_export
             // 
@@ -127,7 +127,7 @@ namespace PDA_Bind
             this.bt_query.Size = new System.Drawing.Size(150, 25);
             this.bt_query.TabIndex = 4;
             this.bt_query.Text = "06.关系查询";
-            this.bt_query.Click += new System.EventHandler(this.bt_replace_Click);
+            this.bt_query.Click += new System.EventHandler(this.bt_query_Click);
             // 
             // Form_Menu
             // 
@@ -139,9 +139,9 @@ namespace PDA_Bind
             this.Controls.Add(this.label1);
             this.Controls.Add(this.bt_export);
             this.Controls.Add(this.bt_exit);
-            this.Controls.Add(this.bt_repalce_menu);
+            this.Controls.Add(this.bt_replace_menu);
             this.Controls.Add(this.bt_change_menu);
-            this.Controls.Add(this.bt_collect__menu_batch);
+            this.Controls.Add(this.bt_collect_menu_batch);
             this.Controls.Add(this.bt_collect_menu);
             this.KeyPreview = true;
             this.Location = new System.Drawing.Point(0, 0);
@@ -203,7 +203,7 @@ namespace PDA_Bind
 
 		}
 
-		private void bt_repalce_menu_Click(object sender, System.EventArgs e)
+		private void bt_replace_menu_Click(object sender, System.EventArgs e)
 		{
 			Form_Replace form_Replace = new Form_Replace ();
 
@@ -230,7 +230,7 @@ namespace PDA_Bind
 				{
 					if (!kp.Value)
 					{
-						bt_repalce_menu.Enabled=false;
+						bt_replace_menu.Enabled=false;
 					}	
 				}
 				else if (kp.Key=="导出数据文件")
@@ -253,7 +253,7 @@ namespace PDA_Bind
 			 
 		}
 
-		private void bt_collect__menu_batch_Click(object sender, System.EventArgs e)
+		private void bt_collect_menu_batch_Click(object sender, System.EventArgs e)
 		{
 			Form_Collect_Menu_Batch form_Collect_Menu_Batch = new Form_Collect_Menu_Batch();
 
@@ -275,7 +275,7 @@ namespace PDA_Bind
 				Form_Collect_Menu form_Collect_Menu = new Form_Collect_Menu();
                 form_Collect_Menu.ShowDialog();
 			}
-			else if (Keys.D2 == e.KeyCode && this.bt_collect__menu_batch.Enabled)
+			else if (Keys.D2 == e.KeyCode && this.bt_collect_menu_batch.Enabled)
 			{
 				Form_Collect_Menu_Batch form_Collect_Menu_Batch = new Form_Collect_Menu_Batch();
                 form_Collect_Menu_Batch.ShowDialog();
@@ -285,7 +285,7 @@ namespace PDA_Bind
 				Form_Change_Menu form_Change_Menu = new Form_Change_Menu ();
                 form_Change_Menu.ShowDialog();
 			}
-			else if (Keys.D4 == e.KeyCode && this.bt_repalce_menu.Enabled)
+			else if (Keys.D4 == e.KeyCode && this.bt_replace_menu.Enabled)
 			{
 				Form_Replace form_Replace = new Form_Replace ();
                 form_Replace.ShowDialog();
@@ -337,7 +337,7 @@ namespace PDA_Bind
         /// The query button is wired to this handler, not to bt_query_menu_Click; both open
         /// Form_Query.
         /// </summary>
-        private void bt_replace_Click(object sender, EventArgs e)
+        private void bt_query_Click(object sender, EventArgs e)
         {
             Form_Query form_Query = new Form_Query ();
 

@@ -14,7 +14,7 @@ namespace PDA_Bind.Tests
             using (Worker w = new Worker(new Form_Menu()))
             {
                 Assert.False(w.Get<Button>("bt_query").Enabled);
-                Assert.True(w.Get<Button>("bt_repalce_menu").Enabled);
+                Assert.True(w.Get<Button>("bt_replace_menu").Enabled);
                 w.Press(Keys.D6);
                 w.Press(Keys.D4);
                 Assert.Equal(new[] { "替换作业" }, w.Said);

@@ -61,7 +61,7 @@ namespace PDA_Bind.Tests
         {
             foreach (string code in codes)
             {
-                TextBox box = Get<TextBox>(Screen is Form_Del ? "txt_sacn" : "txt_scan");
+                TextBox box = Get<TextBox>("txt_scan");
                 box.Text = code;
                 typeof(Control).GetMethod("OnKeyPress", Any).Invoke(box, new object[] { new KeyPressEventArgs('\r') });
             }
