@@ -388,30 +388,30 @@ namespace PDA_Bind
             Public_Fuc m_fun = new Public_Fuc();
             try
             {
-                DataTable dt_0;
-                DataTable dt_1;
-                DataTable dt_2;
+                DataTable dt_material_box;
+                DataTable dt_material_tray;
+                DataTable dt_box_tray;
                 // query returns three tables; only the first is used to fill the list, but a
                 // non-null result in any of them counts as already bound.
                 DataTable[] dt_all = m_fun.query(code);
                
-                dt_0 = dt_all[0];
-                dt_1 = dt_all[1];
-                dt_2 = dt_all[2];
+                dt_material_box = dt_all[0];
+                dt_material_tray = dt_all[1];
+                dt_box_tray = dt_all[2];
                 
-                if (dt_0 != null || dt_1 != null || dt_2 != null)
+                if (dt_material_box != null || dt_material_tray != null || dt_box_tray != null)
                 {
-                    if (dt_0 != null)      //此物箱已绑定,列出已绑定的数量
+                    if (dt_material_box != null)      //此物箱已绑定,列出已绑定的数量
                     {
-                        foreach (DataRow dr_0 in dt_0.Rows)
+                        foreach (DataRow dr in dt_material_box.Rows)
                         {
                             ListViewItem li_add = new System.Windows.Forms.ListViewItem();
                             // The first seven characters of a bound record's code become the box's
                             // material type; later material scans must share that prefix or are
                             // rejected as a different material.
-                            currentBoxTypecode = dr_0["ctb_code"].ToString().Substring(0, 7);
-                            li_add.Text = dr_0["ctb_box_code"].ToString();
-                            li_add.SubItems.Add(dr_0["ctb_count"].ToString());
+                            currentBoxTypecode = dr["ctb_code"].ToString().Substring(0, 7);
+                            li_add.Text = dr["ctb_box_code"].ToString();
+                            li_add.SubItems.Add(dr["ctb_count"].ToString());
                             // A box already in the list is not added again.
                             if (!lv_is_exist(this.lv_box_detail, li_add.Text))
                             {

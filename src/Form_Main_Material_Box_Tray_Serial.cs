@@ -297,9 +297,9 @@ namespace PDA_Bind
                 Public_Fuc pFuc = new Public_Fuc();
                 DataTable[] pDts = pFuc.query(code);
                 DataTable dt_pck_material_box = pDts[0];
-                DataTable dt_pck_box_hu = pDts[1];
-                DataTable dt_si_pck_info_head = pDts[2];
-                if (dt_si_pck_info_head != null || dt_pck_material_box != null || dt_pck_box_hu != null)
+                DataTable dt_pck_material_hu = pDts[1];
+                DataTable dt_pck_box_hu = pDts[2];
+                if (dt_pck_box_hu != null || dt_pck_material_box != null || dt_pck_material_hu != null)
                 {
                     if (dt_pck_material_box != null)
                     {
@@ -310,9 +310,9 @@ namespace PDA_Bind
                             this.material_box_bind.num = Convert.ToInt32(row["ctb_count"]);
                         }
                     }
-                    if (dt_si_pck_info_head != null)
+                    if (dt_pck_box_hu != null)
                     {
-                        foreach (DataRow row in dt_si_pck_info_head.Rows)
+                        foreach (DataRow row in dt_pck_box_hu.Rows)
                         {
                             this.box_tray_bind.boxcode = row["bth_box_code"].ToString();
                             this.box_tray_bind.traycode = row["bth_hu_code"].ToString();
@@ -349,16 +349,16 @@ namespace PDA_Bind
                 Public_Fuc pFuc = new Public_Fuc();
                 DataTable[] pDts = pFuc.query(code);
                 DataTable dt_pck_material_box = pDts[0];
-                DataTable dt_pck_box_hu = pDts[1];
-                DataTable dt_si_pck_info_head = pDts[2];
+                DataTable dt_pck_material_hu = pDts[1];
+                DataTable dt_pck_box_hu = pDts[2];
                 // The tray check runs before any material rows are loaded, so a box refused with 3
                 // adds nothing to the list or the array.
-                if (dt_si_pck_info_head != null || dt_pck_material_box != null || dt_pck_box_hu != null)
+                if (dt_pck_box_hu != null || dt_pck_material_box != null || dt_pck_material_hu != null)
                 {
-                    if (dt_si_pck_info_head != null)
+                    if (dt_pck_box_hu != null)
                     {
                         string allow_tray = "";
-                        foreach (DataRow row in dt_si_pck_info_head.Rows)
+                        foreach (DataRow row in dt_pck_box_hu.Rows)
                         {
                             allow_tray = row["bth_hu_code"].ToString();
                             break;

@@ -213,24 +213,24 @@ namespace PDA_Bind
             Public_Fuc db = new Public_Fuc();
             try 
             {
-				// The query returns three tables. A tray with box-to-tray rows (dt1) gives 3, and
-				// the existing material-to-tray rows (index 1, dt2) are loaded.
+				// The query returns three tables. A tray with box-to-tray rows (dt_box_tray) gives 3,
+				// and the existing material-to-tray rows (dt_material_tray) are loaded.
 				DataTable[] dts = db.query(code);
-     			DataTable dt3 = dts[0];
-                DataTable dt2 = dts[1];
-                DataTable dt1 = dts[2];
-                if (dt1 != null || dt2 != null || dt3 != null)
+     			DataTable dt_material_box = dts[0];
+                DataTable dt_material_tray = dts[1];
+                DataTable dt_box_tray = dts[2];
+                if (dt_box_tray != null || dt_material_tray != null || dt_material_box != null)
                 {
-                    if (type == 3 && dt1 != null)
+                    if (type == 3 && dt_box_tray != null)
                     {
                         return 3;
                     }
-                    if (dt2 != null)  //============================物托
+                    if (dt_material_tray != null)  //============================物托
 					{
                     	// Stored bindings are loaded into the list so they count toward the total
                     	// and the duplicate check. material_tray_bind ends up holding only the
                     	// last row read.
-                    	foreach(DataRow dr in dt2.Rows)
+                    	foreach(DataRow dr in dt_material_tray.Rows)
                     	{
                     		material_tray_bind.traycode = dr["cth_hu_code"].ToString();
                         	material_tray_bind.material = dr["cth_code"].ToString();

@@ -45,22 +45,22 @@ namespace PDA_Bind
         /// <returns>0不存在对应条码，1正常返回 2异常 3托盘存在箱托关系</returns>
         private int query_is_exists(string code, int type)
         {
-            DataTable dt_order, dt_packbox, dt_traycode;
+            DataTable dt_box_tray, dt_packbox, dt_traycode;
             Public_Fuc f = new Public_Fuc();
             try
             {
-                // The result array is read in a fixed order: packing box, tray code, then order
-                // table.
+                // The result array is read in a fixed order: packing box, tray code, then box to
+                // tray.
                 DataTable[] dt_query = f.query(code);
                 dt_packbox = dt_query[0];
                 dt_traycode = dt_query[1];
-                dt_order = dt_query[2];
+                dt_box_tray = dt_query[2];
                 // Any non-null table counts as existing. Rows from the tray-code table are loaded
                 // into the detail list, so a pallet scanned again shows its earlier contents, and
                 // they count toward its total at F4.
-                if (dt_order != null || dt_packbox != null || dt_traycode != null)
+                if (dt_box_tray != null || dt_packbox != null || dt_traycode != null)
                 {
-                    if (type == 3 && dt_order != null)
+                    if (type == 3 && dt_box_tray != null)
                     {
                         return 3;
                     }
