@@ -128,8 +128,7 @@ namespace PDA_Bind
                     Dictionary<string, object> snl = LormeLor.getResult(res_BODY_PARTS);
                     // The parsed result must contain a "dtb1" entry holding an XDataTable,
                     // otherwise this lookup or cast throws.
-                    Garvedor.XDataTable dtb1 = (Garvedor.XDataTable)snl["dtb1"];
-                    m_xdt = dtb1;
+                    m_xdt = (Garvedor.XDataTable)snl["dtb1"];
                     m_res = true;
                 }
                 else

@@ -485,7 +485,7 @@ namespace PDA_Bind
         {
             // Only Enter (char 13) processes a scan; the scanner is expected to send it after each
             // code, and other keystrokes just edit the text box.
-            if (e.KeyChar == ((char)(13)))
+            if (e.KeyChar == (char)Keys.Enter)
             {
                 string id = txt_scan.Text.Trim();
                 string boxCode = lb_box_code.Text;

@@ -444,7 +444,7 @@ namespace PDA_Bind
 
         private void txt_scan_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (e.KeyChar == 13)
+            if (e.KeyChar == (char)Keys.Enter)
             {
                 string id = this.txt_scan.Text.Trim();
                 string box = this.lb_box_code.Text;

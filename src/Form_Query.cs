@@ -44,8 +44,8 @@ namespace PDA_Bind
         /// <param name="e"></param>
         private void txt_scan_KeyPress(object sender, KeyPressEventArgs e)
         {
-            // Acts only on Enter (13), which ends each scan.
-            if (e.KeyChar == (char)13)
+            // Acts only on Enter, which ends each scan.
+            if (e.KeyChar == (char)Keys.Enter)
             {
                 int type = 0;
                 string code = this.txt_scan.Text;

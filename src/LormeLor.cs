@@ -85,8 +85,7 @@ namespace PDA_Bind
         public static string PDA_NO = "";
 
         /// <summary>
-        /// Server replies nest segment, record and field with these control characters. errEnd and
-        /// getResult split on the literal '\x007' rather than CHAR7.
+        /// Server replies nest segment, record and field with these control characters.
         /// </summary>
         public static char[] SEPARATOR_OF_SEGMENT = { '\x001' };
         public static char[] SEPARATOR_OF_RECORD = { '\x002' };
@@ -151,7 +150,7 @@ namespace PDA_Bind
        /// <summary>
        /// A one-element reply is a plain message, and "notLogin" becomes the session-timeout text.
        /// Otherwise element 0 is skipped and the rest are shown last to first. Each element must
-       /// split on '\x007' into at least two parts.
+       /// split on CHAR7 into at least two parts.
        /// </summary>
        public static void errEnd(string[] arrReturn)
        {
@@ -172,7 +171,7 @@ namespace PDA_Bind
                string strShowMsg = "";
                for (int i = arrReturn.Length - 1; i > 0; i--)
                {
-                   arrErrText = arrReturn[i].Split('\x007');
+                   arrErrText = arrReturn[i].Split(CHAR7);
                    strShowMsg += "\n" + arrErrText[0];
 
                    if (arrErrText[1] != "")
@@ -228,10 +227,6 @@ namespace PDA_Bind
            string FILENAME = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName) + "\\";
            if (File.Exists(FILENAME + "url.ini"))
            {
-               FILENAME = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName) + "\\";
-
-               FILENAME = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName) + "\\";
-
                System.IO.StreamReader sr = new System.IO.StreamReader(FILENAME + "url.ini");
                string localurl = sr.ReadLine();
                url = "http://" + localurl + "/xpas/filter.do?";
@@ -251,12 +246,11 @@ namespace PDA_Bind
        /// </summary>
        public static Dictionary<string, object> getResult(string[] returnText)
        {
-           string[] returnText0 = returnText;
            string[] arrData = null;
            Dictionary<string, object> dictResult = new Dictionary<string, object>();
            for (int i = 1; i < returnText.Length; i++)
            {
-               arrData = returnText0[i].Split('\x007');
+               arrData = returnText[i].Split(CHAR7);
                if (arrData[0].Equals("text"))
                {
                    dictResult.Add(arrData[1], arrData[2]);
